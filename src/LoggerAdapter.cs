@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Configuration;
 using Serilog;
-using Serilog.Core;
 using Serilog.Events;
 using System;
 
@@ -40,7 +39,7 @@ namespace Tormevo.PowerCampus.Logger
             // for all of them.
             Serilog.Log.Logger = new LoggerConfiguration()
                 .ReadFrom.Configuration(configuration)
-                .Enrich.With(new ILogEventEnricher[] { new CustomEnricher() })
+                .Enrich.With(new CustomEnricher())
                 .CreateLogger();
         }
 
